@@ -204,6 +204,7 @@ namespace InstallationAssistant.Steps
                 Log.WriteInfo("The setup download process finised.");
 
                 StopInstallerDownloader();
+                StopLanguagePackDownloader();
                 StopSwapImagesThread();
                 StopUnpacking();
             }
@@ -630,7 +631,7 @@ namespace InstallationAssistant.Steps
         private void UnpackingReady(object sender, IonicZipper.UnpackingFinishedEventargs e)
         {
             Log.WriteInfo("Downloader.UnpackingReady (State: '{0}')", e.State);
-            if (e.State == IonicZipper.UnpackingFinishedStates.SUCCESS)
+            if (e.State == IonicZipper.UnpackingFinishedStates.OK)
             {
                 //Unpacking was successful
                 Cleanup(CleanUpMode.DownloadedSetupPackage, true);
@@ -781,7 +782,7 @@ namespace InstallationAssistant.Steps
             {
                 string str;
 
-                if (SelectedInstallMode == Program.InstallMode.Standard)
+                if (SelectedInstallMode == Program.InstallMode.Express)
                 {
                     str = string.Format("silent /l:{0} langbase", Language.Convert.ToMsiLanguageCodeString(Language.OSLanguage));
                 }
@@ -859,13 +860,13 @@ namespace InstallationAssistant.Steps
         private void navigationPanel1_NavigationButtonClicked(object sender, Controls.NavigationPanel.ButtonClickedEventArgs e)
         {
             //Next
-            if (e.ButtonType == Controls.NavigationPanel.Buttons.Next)
+            if (e.ButtonType == InstallationAssistant.Controls.NavigationPanel.Buttons.Next)
             {
                 UserAction = System.Windows.Forms.DialogResult.OK;
                 CloseEx(false);
             }
             //Cancel
-            else if (e.ButtonType == Controls.NavigationPanel.Buttons.Cancel)
+            else if (e.ButtonType == InstallationAssistant.Controls.NavigationPanel.Buttons.Cancel)
             {
                 CloseEx(true);
             }
@@ -959,7 +960,7 @@ namespace InstallationAssistant.Steps
                     }
                 }
             }
-            else if (SelectedInstallMode == Program.InstallMode.Standard)
+            else if (SelectedInstallMode == Program.InstallMode.Express)
             {
                 //Each folders are on the the same drive
                 if (tempDi.Name == cacheDi.Name && tempDi.Name == progDi.Name && cacheDi.Name == progDi.Name)

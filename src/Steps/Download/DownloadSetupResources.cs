@@ -363,7 +363,7 @@ namespace InstallationAssistant.Steps.Download
                     if (lang == language || lang == "")
                     {
                         AssistantInfo.Message.Text = XmlEx.GetAttributeSafe(el, "text");
-                        AssistantInfo.Message.DialogType = (type == "stop") ? AssistantInfo.MessageInfo.MessageTypes.STOP : AssistantInfo.MessageInfo.MessageTypes.WARNING;
+                        AssistantInfo.Message.DialogType = (type == "stop") ? AssistantInfo.MessageInfo.MessageTypes.Stop : AssistantInfo.MessageInfo.MessageTypes.Ok;
 
                         break;
                     }

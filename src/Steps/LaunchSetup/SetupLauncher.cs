@@ -8,7 +8,6 @@ using System.Timers;
 using InstallationAssistant.Tool;
 using InstallationAssistant.Tool.Logging;
 using Microsoft.Win32.TaskScheduler;
-using InstallationAssistant.Steps.Setup;
 
 namespace InstallationAssistant.Steps.LaunchSetup
 {
@@ -88,7 +87,7 @@ namespace InstallationAssistant.Steps.LaunchSetup
 
           // A pipe exists only in AUTORUN mode, and the listener thread checks for it and logs
           // when there is none.
-          if (_SelectedInstallMode == Program.InstallMode.AUTORUN)
+          if (_SelectedInstallMode == Program.InstallMode.Express)
           {
             _pipe = new PipeCommunication();
             _pipe.MessageArrived += PipeMessageArrived;
@@ -104,7 +103,7 @@ namespace InstallationAssistant.Steps.LaunchSetup
           Thread thread = new Thread(PipeCommunication);
           thread.Start();
 
-          if (_SelectedInstallMode == Program.InstallMode.AUTORUN)
+          if (_SelectedInstallMode == Program.InstallMode.Express)
           {
             // In other modes the worker finishes right after the process starts, so completion
             // does not mean the setup has ended.

@@ -14,7 +14,7 @@ namespace InstallationAssistant.Steps.Unpack
         /// in a segment read from the "key" app setting.
         /// </summary>
         private string _LocalUnpackFolder = System.IO.Path.Combine(
-            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Fabrikam Downloaded Installations\InstallationAssistant"),
+            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Fabrikam Downloaded Installations", "InstallationAssistant"),
             Tool.Configuration.GetAppSetting("key"));
     }
 }

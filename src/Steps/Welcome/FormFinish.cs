@@ -8,7 +8,6 @@ namespace InstallationAssistant.Steps.Welcome
     using System.Windows.Forms;
     using InstallationAssistant.Tool;
     using InstallationAssistant.Tool.Logging;
-    using InstallationAssistant.Tool.Package;
 
     /// <summary>
     /// Notifies the user of the outcome of the installation.

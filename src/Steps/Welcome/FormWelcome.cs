@@ -10,7 +10,6 @@ using InstallationAssistant.Controls.Base;
 using InstallationAssistant.Controls;
 using InstallationAssistant.Tool.Logging;
 using System.IO;
-using InstallationAssistant.Special;
 
 namespace InstallationAssistant.Steps.Welcome
 {

@@ -1,0 +1,47 @@
+using InstallationAssistant.Tool;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace InstallationAssistant.Tests
+{
+    /// <summary>
+    /// A download server on the address of the url setting, serving the files that a test puts in.
+    /// </summary>
+    internal static class TestServer
+    {
+        public static readonly string Url = Configuration.GetAppSetting("url");
+        public static readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        private static readonly HttpListener Listener = Start();
+
+        public static void Put(string name, byte[] data)
+        {
+            lock (Files) Files["/" + name] = data;
+        }
+
+        private static HttpListener Start()
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(Url + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    byte[] data;
+                    lock (Files) Files.TryGetValue(context.Request.Url.AbsolutePath, out data);
+                    if (data == null)
+                        context.Response.StatusCode = 404;
+                    else
+                        context.Response.OutputStream.Write(data, 0, data.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+    }
+}
