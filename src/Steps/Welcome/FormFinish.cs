@@ -69,9 +69,10 @@ namespace InstallationAssistant.Steps.Welcome
         {
             get
             {
-                // Visible only in the SuccessReboot state, so a checked box is ignored for any
-                // other outcome.
-                return checkBoxReboot.Visible && checkBoxReboot.Checked;
+                // The box is shown only in the SuccessReboot state, so a checked box is ignored
+                // for any other outcome. The state is tested rather than Visible, which is false
+                // once the dialog has closed.
+                return FinishState == FinishStates.SuccessReboot && checkBoxReboot.Checked;
             }
         }
 
