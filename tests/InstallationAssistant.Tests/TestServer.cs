@@ -34,11 +34,18 @@ namespace InstallationAssistant.Tests
                     HttpListenerContext context = listener.GetContext();
                     byte[] data;
                     lock (Files) Files.TryGetValue(context.Request.Url.AbsolutePath, out data);
-                    if (data == null)
-                        context.Response.StatusCode = 404;
-                    else
-                        context.Response.OutputStream.Write(data, 0, data.Length);
-                    context.Response.Close();
+                    try
+                    {
+                        if (data == null)
+                            context.Response.StatusCode = 404;
+                        else
+                            context.Response.OutputStream.Write(data, 0, data.Length);
+                        context.Response.Close();
+                    }
+                    catch (System.Exception)
+                    {
+                        // The client went away, as a cancelled download does.
+                    }
                 }
             }) { IsBackground = true }.Start();
             return listener;
