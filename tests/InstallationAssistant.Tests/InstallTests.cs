@@ -78,7 +78,7 @@ namespace InstallationAssistant.Tests
             string setupFolder = Directory.CreateDirectory(Path.Combine(_folder, _key)).FullName;
             File.Copy(StandInSetup, Path.Combine(setupFolder, "setup.exe"));
             Environment.SetEnvironmentVariable("SETUP_STANDIN_EXITCODE", "100");
-            Environment.SetEnvironmentVariable("SETUP_STANDIN_SECONDS", "1");
+            Environment.SetEnvironmentVariable("SETUP_STANDIN_SECONDS", "2");
             try
             {
                 List<int> steps = new List<int>();

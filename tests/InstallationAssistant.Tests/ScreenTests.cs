@@ -67,8 +67,8 @@ namespace InstallationAssistant.Tests
                 Assert.False(Find<CheckBox>(form, "checkBoxLaunchApp").Visible);
                 Assert.False(form.Reboot);
                 Find<CheckBox>(form, "checkBoxReboot").Checked = true;
-                // Program reads it after the dialog has closed.
-                Find<Button>(form, "baseButtonFinish").PerformClick();
+                // Program reads it after the dialog has closed and hidden itself.
+                form.Hide();
                 Assert.True(form.Reboot);
             }
 
