@@ -85,7 +85,7 @@ namespace InstallationAssistant.Steps.LaunchSetup
             return;
           }
 
-          // A pipe exists only in AUTORUN mode, and the listener thread checks for it and logs
+          // A pipe exists only in Express mode, and the listener thread checks for it and logs
           // when there is none.
           if (_SelectedInstallMode == Program.InstallMode.Express)
           {
