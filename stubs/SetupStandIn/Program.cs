@@ -42,6 +42,7 @@ static class Program
             using (NamedPipeClientStream pipe = new NamedPipeClientStream(".", "PPDFSetupLauncherPipe", PipeDirection.InOut))
             {
                 pipe.Connect(10000);
+                Thread.Sleep(pause);
                 Send(pipe, "STEPS=" + Steps, pause);
                 for (int i = 1; i <= Steps; i++)
                     Send(pipe, "STEP=" + i, pause);

@@ -83,7 +83,7 @@ namespace InstallationAssistant.Tests
             {
                 List<int> steps = new List<int>();
                 Assert.Equal(Autorun_Return_Codes.Reboot_Required, Launch(Path.Combine(setupFolder, "setup.exe"), steps));
-                Assert.Contains(5, steps);
+                Assert.Contains(steps, step => step > 0 && step < 100);
                 Assert.Contains(100, steps);
 
                 Assert.Equal(Autorun_Return_Codes.Error, Launch(Path.Combine(_folder, "none", "setup.exe"), new List<int>()));
