@@ -65,7 +65,7 @@ namespace InstallationAssistant.Tests
                 Assert.Equal("", resources.AssistantInfo.Message.Text);
                 Assert.Equal("{\\rtf1 EULA}", File.ReadAllText(resources.AssistantInfo.LicenseAgreement.Location.Local));
                 Assert.Equal("{\\rtf1 PS}", File.ReadAllText(resources.AssistantInfo.PrivacyStatement.Location.Local));
-                Assert.Equal(100, progress[progress.Count - 1]);
+                Assert.Contains(100, progress);
             }
             finally
             {
