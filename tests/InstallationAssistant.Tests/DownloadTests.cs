@@ -9,20 +9,8 @@ using Xunit;
 
 namespace InstallationAssistant.Tests
 {
-    public class DownloadTests : IDisposable
+    public class DownloadTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-        public DownloadTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void DescriptionIsReadAndTheAgreementsLandOnDisk()
         {

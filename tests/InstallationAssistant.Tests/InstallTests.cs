@@ -12,21 +12,15 @@ using Xunit;
 
 namespace InstallationAssistant.Tests
 {
-    public class InstallTests : IDisposable
+    public class InstallTests : TempFolderTests
     {
         private static readonly string StandInSetup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "setup.exe");
         private static readonly string StandInLog = Path.Combine(Path.GetTempPath(), "setup-standin.log");
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly string _key = Configuration.GetAppSetting("key");
 
-        public InstallTests()
+        public override void Dispose()
         {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
+            base.Dispose();
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Fabrikam\" + _key, false);
         }
 

@@ -11,20 +11,8 @@ using Xunit;
 
 namespace InstallationAssistant.Tests
 {
-    public class RulesTests : IDisposable
+    public class RulesTests : TempFolderTests
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-        public RulesTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void CaptionTextInfoParsesKeywordsNumbersAndKeepsDefaultsForBadValues()
         {

@@ -1,5 +1,7 @@
 using InstallationAssistant.Tool;
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Threading;
 using Xunit;
@@ -49,6 +51,24 @@ namespace InstallationAssistant.Tests
                 }
             }) { IsBackground = true }.Start();
             return listener;
+        }
+    }
+
+    /// <summary>
+    /// Gives each test an empty folder of its own in the temp folder.
+    /// </summary>
+    public abstract class TempFolderTests : IDisposable
+    {
+        protected readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        protected TempFolderTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public virtual void Dispose()
+        {
+            Directory.Delete(_folder, true);
         }
     }
 }
