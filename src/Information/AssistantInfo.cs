@@ -150,9 +150,9 @@ namespace InstallationAssistant.Information
                 // can end up 0; only text that is not a number keeps the default of 20.
                 try { FontSize = Convert.ToInt32(fontSize); }
                 catch { } // Default value
-                // Color names and hex strings such as "#FF0000" are both accepted. Input that does
-                // not parse keeps the default of black.
-                try { Color = System.Drawing.ColorTranslator.FromHtml(color); }
+                // Color names and hex strings such as "#FF0000" are both accepted. Input that is
+                // missing, empty or does not parse keeps the default of black.
+                try { if (!string.IsNullOrEmpty(color)) Color = System.Drawing.ColorTranslator.FromHtml(color); }
                 catch { } // Default value
 
             }

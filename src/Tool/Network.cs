@@ -48,15 +48,18 @@ namespace InstallationAssistant.Tool
 
             try
             {
-                MyWebClient wc = new MyWebClient();
-                // 5 seconds, which is 5000 ms, so a slow server gives -1 quickly instead of
-                // waiting for the default.
-                wc.Timeout = (int)new TimeSpan(0, 0, 5).TotalMilliseconds;
-                wc.OpenRead(url);
-                // If the header is absent, Convert.ToInt64(null) yields 0, so the result is 0
-                // rather than -1.
-                size = Convert.ToInt64(wc.ResponseHeaders["Content-Length"]);
-                size = ConvertByteTo(size, unit);
+                using (MyWebClient wc = new MyWebClient())
+                {
+                    // 5 seconds, which is 5000 ms, so a slow server gives -1 quickly instead of
+                    // waiting for the default.
+                    wc.Timeout = (int)new TimeSpan(0, 0, 5).TotalMilliseconds;
+                    // Closing the response hands its connection back before the headers are read.
+                    wc.OpenRead(url).Close();
+                    // If the header is absent, Convert.ToInt64(null) yields 0, so the result is 0
+                    // rather than -1.
+                    size = Convert.ToInt64(wc.ResponseHeaders["Content-Length"]);
+                    size = ConvertByteTo(size, unit);
+                }
             }
             catch
             {

@@ -1,4 +1,5 @@
 using InstallationAssistant.Steps.Download;
+using InstallationAssistant.Tool;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -69,6 +70,9 @@ namespace InstallationAssistant.Tests
 
             new Downloader(new Uri(TestServer.Url + "/small.bin"), target).StartDownload();
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(target));
+            // Each size request gives its connection back, so more than two in a row get an answer.
+            for (int i = 0; i < 3; i++)
+                Assert.Equal(3, Network.GetFileSize(TestServer.Url + "/small.bin", Network.Unit.Byte));
 
             Assert.ThrowsAny<Exception>(() => new Downloader().DownloadFile(new Uri(TestServer.Url + "/missing.bin"), Path.Combine(_folder, "missing.bin")));
         }

@@ -3,10 +3,13 @@ using InstallationAssistant.Steps.Download;
 using InstallationAssistant.Steps.LaunchSetup;
 using InstallationAssistant.Steps.Unpack;
 using InstallationAssistant.Tool;
+using InstallationAssistant.Tool.Piping;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Pipes;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -87,6 +90,31 @@ namespace InstallationAssistant.Tests
                 Environment.SetEnvironmentVariable("SETUP_STANDIN_EXITCODE", null);
                 Environment.SetEnvironmentVariable("SETUP_STANDIN_SECONDS", null);
             }
+        }
+
+        [Fact]
+        public void PipeMessagesArriveWholeHoweverTheReadsCutThem()
+        {
+            string name = "TestPipe" + Guid.NewGuid().ToString("N");
+            PipeCommunication pipe = new PipeCommunication(name);
+            List<string> texts = new List<string>();
+            pipe.MessageArrived += (sender, e) => texts.Add(e.Text);
+            string longText = new string('x', 5000);
+            Thread client = new Thread(() =>
+            {
+                using (NamedPipeClientStream stream = new NamedPipeClientStream(".", name, PipeDirection.InOut))
+                {
+                    stream.Connect(10000);
+                    byte[] data = Encoding.Default.GetBytes("<msg:start>STEPS=20<msg:end><msg:start>STEP=1<msg:end><msg:start>" + longText + "<msg:end>");
+                    stream.Write(data, 0, data.Length);
+                }
+            });
+            client.Start();
+            pipe.Connect();
+            pipe.Listen();
+            pipe.Disconnect();
+            client.Join();
+            Assert.Equal(new[] { "STEPS=20", "STEP=1", longText }, texts);
         }
 
         private static int Launch(string setupFile, List<int> steps)

@@ -32,6 +32,7 @@ namespace InstallationAssistant.Tests
             Assert.Equal((int)AssistantInfo.TextInfo.TextVerticalAlign.Top, bad.Y);
             Assert.Equal(20, bad.FontSize);
             Assert.Equal(Color.Black.ToArgb(), bad.Color.ToArgb());
+            Assert.Equal(Color.Black.ToArgb(), new AssistantInfo.TextInfo("d", "", "", "", "").Color.ToArgb());
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace InstallationAssistant.Tests
                 Assert.True(form.LaunchApp);
             }
 
-            using (FormFinish form = new FormFinish(FormFinish.FinishStates.SuccessReboot, false))
+            using (FormFinish form = new FormFinish(FormFinish.FinishStates.SuccessReboot, true))
             {
                 form.Show();
                 Assert.False(Find<CheckBox>(form, "checkBoxLaunchApp").Visible);
@@ -70,14 +70,16 @@ namespace InstallationAssistant.Tests
                 // Program reads it after the dialog has closed and hidden itself.
                 form.Hide();
                 Assert.True(form.Reboot);
+                Assert.False(form.LaunchApp);
             }
 
-            using (FormFinish form = new FormFinish(FormFinish.FinishStates.Error, false))
+            using (FormFinish form = new FormFinish(FormFinish.FinishStates.Error, true))
             {
                 form.Show();
                 Assert.True(Find<TextBox>(form, "textboxErrorDesc").Visible);
                 Assert.False(Find<CheckBox>(form, "checkBoxLaunchApp").Visible);
                 Assert.False(Find<CheckBox>(form, "checkBoxReboot").Visible);
+                Assert.False(form.LaunchApp);
             }
         }
 

@@ -41,7 +41,10 @@ namespace InstallationAssistant.Tests
                         if (data == null)
                             context.Response.StatusCode = 404;
                         else
+                        {
+                            context.Response.ContentLength64 = data.Length;
                             context.Response.OutputStream.Write(data, 0, data.Length);
+                        }
                         context.Response.Close();
                     }
                     catch (System.Exception)

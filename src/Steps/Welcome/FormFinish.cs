@@ -58,9 +58,8 @@ namespace InstallationAssistant.Steps.Welcome
         /// </summary>
         public bool LaunchApp
         {
-            // Unlike Reboot, this ignores visibility, so it can return true in the Error or
-            // SuccessReboot states.
-            get { return this.checkBoxLaunchApp.Checked; }
+            // Like Reboot, a checked box counts only in the state that shows it, Success.
+            get { return FinishState == FinishStates.Success && this.checkBoxLaunchApp.Checked; }
         }
 
 

@@ -82,9 +82,10 @@ namespace InstallationAssistant.Tool.Piping
         {
             try
             {
-                // Disconnect throws if no client was ever connected, in which case Close and
-                // Dispose are skipped and the error goes to PipeError.
-                _PipeServer.Disconnect();
+                // Disconnect throws if no client was ever connected, so it is called only for a
+                // connected client; Close and Dispose always run.
+                if (_PipeServer.IsConnected)
+                    _PipeServer.Disconnect();
                 _PipeServer.Close();
                 _PipeServer.Dispose();
             }
@@ -99,27 +100,33 @@ namespace InstallationAssistant.Tool.Piping
 
         /// <summary>
         /// Blocks until the client closes its end, where Read returns 0 and the loop ends. Every
-        /// chunk read raises MessageArrived, with an empty Text when the chunk fails the delimiter
-        /// check.
+        /// message that its end delimiter closes raises MessageArrived, with an empty Text when it
+        /// fails the delimiter check.
         /// </summary>
         public void Listen()
         {
             try
             {
                 string data = "";
-                // Each Read is treated as one whole message. A message longer than 4096 bytes, or
-                // two messages arriving in one read, fails the delimiter check and is dropped.
+                string message;
+                int end;
+                // Reads are joined, so a message longer than 4096 bytes, or two messages arriving
+                // in one read, still arrive one by one.
                 byte[] buffer = new byte[4096];
                 int bytesRead;
                 while ((bytesRead = _PipeServer.Read(buffer, 0, buffer.Length)) > 0)
                 {
                     // Uses the system ANSI code page, so the client must encode with the same code
                     // page for non-ASCII text to survive.
-                    data = Encoding.Default.GetString(buffer, 0, bytesRead);
-                    data = FormatMessage(data);
-                    var args = new MessageArrivedEventArgs();
-                    args.Text = data;
-                    OnMessageArrived(args);
+                    data += Encoding.Default.GetString(buffer, 0, bytesRead);
+                    while ((end = data.IndexOf(PIPE_MESSAGE_END)) != -1)
+                    {
+                        message = FormatMessage(data.Substring(0, end + PIPE_MESSAGE_END.Length));
+                        data = data.Substring(end + PIPE_MESSAGE_END.Length);
+                        var args = new MessageArrivedEventArgs();
+                        args.Text = message;
+                        OnMessageArrived(args);
+                    }
                 }
             }
             catch (Exception eListen)
