@@ -220,6 +220,12 @@ namespace InstallationAssistant.Steps
         private void FormAction_FormClosed(object sender, FormClosedEventArgs e)
         {
             Log.WriteInfo("FormAction.FormAction_FormClosed");
+
+            // Releases the image shown last, so the cleanup can delete its file.
+            Image shown = pictureBoxAD.Image;
+            pictureBoxAD.Image = null;
+            if (shown != null)
+                shown.Dispose();
         }
 
         /// <summary>
@@ -452,9 +458,9 @@ namespace InstallationAssistant.Steps
                     //Write text to the image
                     foreach (AssistantInfo.TextInfo item in e.PictureInfo.Texts)
                     {
-                        Font font = new Font(pictureBoxAD.Parent.Font.FontFamily, item.FontSize);
-                        SolidBrush brush = new SolidBrush(item.Color);
-                        WriteADText(item.Text, image, brush, font, item.X, item.Y);
+                        using (Font font = new Font(pictureBoxAD.Parent.Font.FontFamily, item.FontSize))
+                        using (SolidBrush brush = new SolidBrush(item.Color))
+                            WriteADText(item.Text, image, brush, font, item.X, item.Y);
                     }
                 }
                 catch
@@ -462,7 +468,11 @@ namespace InstallationAssistant.Steps
                     Log.WriteWarning("Unable to write the text to the image: '{0}'.", e.PictureInfo.Location.Local);
                 }
 
+                // The replaced image is released, so its file is no longer held.
+                Image previous = pictureBoxAD.Image;
                 pictureBoxAD.Image = image;
+                if (previous != null)
+                    previous.Dispose();
             }
             catch
             {
@@ -502,6 +512,7 @@ namespace InstallationAssistant.Steps
 
                     PointF point = new PointF(posX, posY);
                     g.DrawString(text, font, brush, point);
+                    font.Dispose();
                 }
             }
             catch

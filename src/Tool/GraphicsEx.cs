@@ -32,6 +32,8 @@ namespace InstallationAssistant.Tool
                 {
 
                     fontSize -= 1;
+                    if (resultFont != null)
+                        resultFont.Dispose();
                     resultFont = new Font(originalFont.FontFamily, fontSize);
                     textWidth = graphics.MeasureString(text, resultFont).Width;
                     Log.WriteWarning("ReCalculateFont. Actual font width='{0}'", textWidth);
@@ -43,7 +45,8 @@ namespace InstallationAssistant.Tool
                     {
                         // Divides by the DPI scale so the font appears at the intended size at
                         // higher DPI; at 144 DPI a 12-point size becomes 8.
-                        resultFont = new Font(resultFont.FontFamily, fontSize / scale);
+                        resultFont.Dispose();
+                        resultFont = new Font(originalFont.FontFamily, fontSize / scale);
                         Log.WriteWarning("ReCalculateFont. New font size='{0}'", resultFont.Size);
                         return resultFont;
                     }

@@ -304,7 +304,7 @@ namespace InstallationAssistant.Tool
             /// </summary>
             public static string ToString(SupportedLanguages language)
             {
-                return language.ToString().ToLower();
+                return language.ToString().ToLowerInvariant();
             }
 
             /// <summary>
@@ -313,7 +313,7 @@ namespace InstallationAssistant.Tool
             /// </summary>
             public static SupportedLanguages FromString(string language)
             {
-                language = language.ToLower();
+                language = language.ToLowerInvariant();
                 if (language == "ara")
                     return SupportedLanguages.ARA;
                 else if (language == "bra")

@@ -33,10 +33,16 @@ namespace InstallationAssistant.Tool
                     if (productName != null)
                     {
                         // Compares against the lower-cased product name, so productName must be
-                        // given in lower case to match. If MainModule or ProductName throws, the
-                        // catch ends the loop and only the processes found so far are returned.
-                        if (p2.MainModule.FileVersionInfo.ProductName.ToLower().IndexOf(productName) != -1)
-                            process.Add(p2);
+                        // given in lower case to match. A process whose MainModule or ProductName
+                        // throws is skipped, and the loop goes on.
+                        try
+                        {
+                            if (p2.MainModule.FileVersionInfo.ProductName.ToLower().IndexOf(productName) != -1)
+                                process.Add(p2);
+                        }
+                        catch
+                        {
+                        }
                     }
                     else
                     {

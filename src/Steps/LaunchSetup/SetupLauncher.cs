@@ -94,23 +94,25 @@ namespace InstallationAssistant.Steps.LaunchSetup
             _pipe.PipeError += PipeErrorHappened;
           }
 
-          Process _autorun = new Process();
-          _autorun.StartInfo.FileName = setupFile;
-          _autorun.StartInfo.Arguments = commandLine;
-
-          _autorun.Start();
-
-          Thread thread = new Thread(PipeCommunication);
-          thread.Start();
-
-          if (_SelectedInstallMode == Program.InstallMode.Express)
+          using (Process _autorun = new Process())
           {
-            // In other modes the worker finishes right after the process starts, so completion
-            // does not mean the setup has ended.
-            _autorun.WaitForExit();
-            ExitCode = _autorun.ExitCode;
-            Log.WriteInfo("SetupLauncher Autorun ExitCode={0}", ExitCode);
+            _autorun.StartInfo.FileName = setupFile;
+            _autorun.StartInfo.Arguments = commandLine;
 
+            _autorun.Start();
+
+            Thread thread = new Thread(PipeCommunication);
+            thread.Start();
+
+            if (_SelectedInstallMode == Program.InstallMode.Express)
+            {
+              // In other modes the worker finishes right after the process starts, so completion
+              // does not mean the setup has ended.
+              _autorun.WaitForExit();
+              ExitCode = _autorun.ExitCode;
+              Log.WriteInfo("SetupLauncher Autorun ExitCode={0}", ExitCode);
+
+            }
           }
         }
         catch
@@ -221,7 +223,7 @@ namespace InstallationAssistant.Steps.LaunchSetup
                 _timer_actualProgressValue += _timer_oneStepPerEvery5Sec;
                 _worker.ReportProgress(Convert.ToInt32(_timer_actualProgressValue));
               }
-              else if (_timer_actualProgressValue > 80 && _timer_actualProgressValue < 90)
+              else if (_timer_actualProgressValue >= 80 && _timer_actualProgressValue < 90)
               {
                 _timer_actualProgressValue += (_timer_oneStepPerEvery5Sec / 2);
                 _worker.ReportProgress(Convert.ToInt32(_timer_actualProgressValue));

@@ -63,8 +63,8 @@ namespace InstallationAssistant.Steps.Welcome
         {
             // Resource content is read as RTF. Unlike the file path, errors here are not caught
             // and reach the caller.
-            Stream sourceStream = ResourceAssembly.LoadToStream(ResourceName);
-            this.richTextBox.LoadFile(sourceStream, RichTextBoxStreamType.RichText);
+            using (Stream sourceStream = ResourceAssembly.LoadToStream(ResourceName))
+                this.richTextBox.LoadFile(sourceStream, RichTextBoxStreamType.RichText);
         }
 
         public void SetContentFromFile(string FileName)
@@ -72,11 +72,12 @@ namespace InstallationAssistant.Steps.Welcome
             try
             {
                 // This overload accepts only RTF. A missing, unreadable or non-RTF file throws, is
-                // swallowed, and leaves the box empty.
+                // logged, and leaves the box empty.
                 this.richTextBox.LoadFile(FileName);
             }
-            catch
+            catch (System.Exception ex)
             {
+                Log.WriteError(ex);
             }
         }
 

@@ -148,6 +148,7 @@ namespace InstallationAssistant.Steps.Welcome
 			}
 
 			form.ShowDialog(this);
+			form.Dispose();
 		}
 
 		/// <summary>
@@ -164,6 +165,7 @@ namespace InstallationAssistant.Steps.Welcome
 				// file when the dialog loaded.
 				FormAgreementInfo form = new FormAgreementInfo(FormAgreementInfo.ContentSourceType.File, LocalPrivacyStatement);
 				form.ShowDialog(this);
+				form.Dispose();
 			}
 		}
 
@@ -182,8 +184,8 @@ namespace InstallationAssistant.Steps.Welcome
 				Log.WriteInfo("Agreement not accepted.");
 			}
 
-			// Log if the user has cancelled this dialog
-			if (e.CloseReason == CloseReason.UserClosing)
+			// Log if the user has cancelled this dialog; Next closes it too, with OK as UserAction
+			if (e.CloseReason == CloseReason.UserClosing && this.UserAction != DialogResult.OK)
 			{
 				Log.WriteInfo("The user cancelled the Welcome dialog.");
 			}

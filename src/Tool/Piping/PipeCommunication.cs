@@ -2,6 +2,7 @@ using System;
 using System.IO.Pipes;
 using System.Security.Principal;
 using System.Text;
+using InstallationAssistant.Tool.Logging;
 
 namespace InstallationAssistant.Tool.Piping
 {
@@ -13,8 +14,8 @@ namespace InstallationAssistant.Tool.Piping
     internal class PipeCommunication
     {
         /// <summary>
-        /// Created in the constructor; if creation fails this stays null, the failure is only
-        /// reported through PipeError, and later calls then land in their own catch blocks.
+        /// Created in the constructor; if creation fails this stays null, the failure is logged,
+        /// and later calls then land in their own catch blocks.
         /// </summary>
         private NamedPipeServerStream _PipeServer;
         public string _PipeName { get; set; }
@@ -36,7 +37,7 @@ namespace InstallationAssistant.Tool.Piping
 
         /// <summary>
         /// Errors are raised through PipeError, but no handler can be attached yet while the
-        /// constructor runs, so a failure here reaches no subscriber.
+        /// constructor runs, so a failure here is also written to the log.
         /// </summary>
         private void CreatePipeServer()
         {
@@ -49,6 +50,7 @@ namespace InstallationAssistant.Tool.Piping
                 PipeErrorEventArgs args = new PipeErrorEventArgs();
                 args.ErrorException = eCreateServer;
                 args.Action = "CreatePipeServer";
+                Log.WriteError(eCreateServer);
                 OnPipeError(args);
             }
         }
