@@ -143,7 +143,7 @@ namespace InstallationAssistant.Steps
                 Log.WriteInfo("FormAction.LaunchInstaller. File: '{0}'. CmdLine: '{1}'", SetupFile, SetupCmdLine);
 
                 //Step count is here because we dont want this step in the front of others
-                SetupStep(0, Resources.String_ActionProgress_Starting, 0);
+                SetupStep(0, Resources.String_ActionProgress_Starting, ActionStates.Starting);
 
                 ActionState = ActionStates.Starting;
 
@@ -486,7 +486,7 @@ namespace InstallationAssistant.Steps
             {
                 Font font = new Font(pictureBoxAD.Parent.Font.FontFamily, 30);
                 SolidBrush brush = new SolidBrush(ColorTranslator.FromHtml("#00558C")); //Blue
-                WriteADText(Resources.String_ADDefault_Line1, pictureBoxAD.Image, brush, font, -1, 120);
+                WriteADText(Resources.String_ADDefault_Line1, pictureBoxAD.Image, brush, font, (int)AssistantInfo.TextInfo.TextHorizontalAlign.Center, 120);
             }
             catch
             {
@@ -502,13 +502,13 @@ namespace InstallationAssistant.Steps
                 {
                     font = GraphicsEx.ReCalculateFont(text, image.Width, g, font, 0.75);
 
-                    if (posX == -1) posX = (image.Width - g.MeasureString(text, font).Width) / 2; //Center aligment
-                    else if (posX == -2) posX = 5; //Left aligment
-                    else if (posX == -3) posX = image.Width - g.MeasureString(text, font).Width - 5; //Right aligment
+                    if (posX == (int)AssistantInfo.TextInfo.TextHorizontalAlign.Center) posX = (image.Width - g.MeasureString(text, font).Width) / 2; //Center aligment
+                    else if (posX == (int)AssistantInfo.TextInfo.TextHorizontalAlign.Left) posX = 5; //Left aligment
+                    else if (posX == (int)AssistantInfo.TextInfo.TextHorizontalAlign.Right) posX = image.Width - g.MeasureString(text, font).Width - 5; //Right aligment
 
-                    if (posY == -1) posY = (image.Height - g.MeasureString(text, font).Height) / 2; //Middle aligment
-                    else if (posY == -2) posY = 5; //Top aligment
-                    else if (posY == -3) posY = image.Height - g.MeasureString(text, font).Height - 5; //Bottom aligment
+                    if (posY == (int)AssistantInfo.TextInfo.TextVerticalAlign.Center) posY = (image.Height - g.MeasureString(text, font).Height) / 2; //Middle aligment
+                    else if (posY == (int)AssistantInfo.TextInfo.TextVerticalAlign.Top) posY = 5; //Top aligment
+                    else if (posY == (int)AssistantInfo.TextInfo.TextVerticalAlign.Bottom) posY = image.Height - g.MeasureString(text, font).Height - 5; //Bottom aligment
 
                     PointF point = new PointF(posX, posY);
                     g.DrawString(text, font, brush, point);
@@ -1073,41 +1073,41 @@ namespace InstallationAssistant.Steps
 
         private void InstallerDownloaderStepEventManager(object sender, Downloader.DownloaderStepEventargs e)
         {
-            SetupStep(e.Percentage, Resources.String_ActionProgress_Downloading, 1);
+            SetupStep(e.Percentage, Resources.String_ActionProgress_Downloading, ActionStates.SetupDownloading);
         }
 
         private void UnpackerStepEventManager(object sender, IonicZipper.UnpackingStepEventargs e)
         {
-            SetupStep(e.Percentage, Resources.String_ActionProgress_Unpacking, 2);
+            SetupStep(e.Percentage, Resources.String_ActionProgress_Unpacking, ActionStates.Unpacking);
         }
 
         private void LanguagePackDownloaderStepEventManager(object sender, Downloader.DownloaderStepEventargs e)
         {
-            SetupStep(e.Percentage, Resources.String_ActionProgress_DownloadingLP, 3);
+            SetupStep(e.Percentage, Resources.String_ActionProgress_DownloadingLP, ActionStates.LanguagePackDownloading);
         }
 
         private void SetupLauncherStepEventManager(object sender, SetupLauncher.LaunchStepEventargs e)
         {
-            SetupStep(e.Percentage, Resources.String_ActionProgress_Installing, 4);
+            SetupStep(e.Percentage, Resources.String_ActionProgress_Installing, ActionStates.Installing);
         }
 
-        private void SetupStep(int percentage, string text, int block)
+        private void SetupStep(int percentage, string text, ActionStates block)
         {
             double minValue = 0.0;
             double maxValue = 100.0;
             if (SelectedInstallMode == Program.InstallMode.Custom)
             {
-                if (block == 1) //Downloading: 0-75
+                if (block == ActionStates.SetupDownloading) //Downloading: 0-75
                 {
                     minValue = 0.0;
                     maxValue = 75.0;
                 }
-                else if (block == 2) //Unpacking: 75-90
+                else if (block == ActionStates.Unpacking) //Unpacking: 75-90
                 {
                     minValue = 75.0;
                     maxValue = 90.0;
                 }
-                else if (block == 3) //Language Pack Downloading: 90-100
+                else if (block == ActionStates.LanguagePackDownloading) //Language Pack Downloading: 90-100
                 {
                     minValue = 90.0;
                     maxValue = 100.0;
@@ -1116,22 +1116,22 @@ namespace InstallationAssistant.Steps
             }
             else
             {
-                if (block == 1) //Downloading: 0%-40%
+                if (block == ActionStates.SetupDownloading) //Downloading: 0%-40%
                 {
                     minValue = 0.0;
                     maxValue = 40.0;
                 }
-                else if (block == 2) //Unpacking: 45%-50%
+                else if (block == ActionStates.Unpacking) //Unpacking: 45%-50%
                 {
                     minValue = 45.0;
                     maxValue = 50.0;
                 }
-                else if (block == 3) //Language Pack Downloading: 50%-55%
+                else if (block == ActionStates.LanguagePackDownloading) //Language Pack Downloading: 50%-55%
                 {
                     minValue = 50.0;
                     maxValue = 55.0;
                 }
-                else if (block == 4) //Launch the setup downloaded from the web: 55%-100%
+                else if (block == ActionStates.Installing) //Launch the setup downloaded from the web: 55%-100%
                 {
                     minValue = 55.0;
                     maxValue = 100.0;
@@ -1148,8 +1148,8 @@ namespace InstallationAssistant.Steps
 
 
             //Writes to the screen
-            progressWithText.Value = (Convert.ToInt32(value));
-            progressWithText.Information = string.Format("{0}   {1}%", text, Convert.ToInt32(value), percentage);
+            progressWithText.Value = Convert.ToInt32(value);
+            progressWithText.Information = string.Format("{0}   {1}%", text, Convert.ToInt32(value));
         }
 
         /// <summary>
