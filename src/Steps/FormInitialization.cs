@@ -53,7 +53,7 @@ namespace InstallationAssistant.Steps
             }
             catch(Exception ex) 
             {
-                InstallationAssistant.Tool.Logging.Log.WriteError(ex.Message, new object[] { });
+                InstallationAssistant.Tool.Logging.Log.WriteError(ex.Message);
             }
         }
         #endregion

@@ -24,9 +24,7 @@ namespace InstallationAssistant.Tool
 
         public static bool IsServerAlive(string ipAddress)
         {
-            bool bIsAlive = true;
-
-            return bIsAlive;
+            return true;
         }
 
         public static string GetServer(string url)

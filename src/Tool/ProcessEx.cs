@@ -24,11 +24,10 @@ namespace InstallationAssistant.Tool
 
         public List<Process> FindProcess(string processName, string productName)
         {
-            List<Process> process = new List<Process>();
+            List<Process> processes = new List<Process>();
             try
             {
-                Process[] p1 = System.Diagnostics.Process.GetProcesses();
-                foreach (Process p2 in Process.GetProcessesByName(processName))
+                foreach (Process process in Process.GetProcessesByName(processName))
                 {
                     if (productName != null)
                     {
@@ -37,8 +36,8 @@ namespace InstallationAssistant.Tool
                         // throws is skipped, and the loop goes on.
                         try
                         {
-                            if (p2.MainModule.FileVersionInfo.ProductName.ToLower().IndexOf(productName) != -1)
-                                process.Add(p2);
+                            if (process.MainModule.FileVersionInfo.ProductName.ToLower().IndexOf(productName) != -1)
+                                processes.Add(process);
                         }
                         catch
                         {
@@ -46,14 +45,14 @@ namespace InstallationAssistant.Tool
                     }
                     else
                     {
-                        process.Add(p2);
+                        processes.Add(process);
                     }
                 }
             }
             catch
             {
             }
-            return process;
+            return processes;
         }
 
         public bool LaunchExeWithTaskScheduler(string fileName, string taskName, string taskDescription, bool bRemoveTask)

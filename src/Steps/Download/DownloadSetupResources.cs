@@ -34,7 +34,7 @@ namespace InstallationAssistant.Steps.Download
         /// Per-instance folder name: a fresh GUID in upper case wrapped in braces, so each run
         /// downloads into its own temp subfolder.
         /// </summary>
-        public string TEMP_GUID = "{" + string.Format("{0}", System.Guid.NewGuid().ToString().ToUpper()) + "}";
+        public string TEMP_GUID = "{" + System.Guid.NewGuid().ToString().ToUpper() + "}";
         private BackgroundWorker _worker = new BackgroundWorker();
         public AssistantInfo AssistantInfo = new AssistantInfo();
         private readonly string Eula_Name = "eula.rtf";
@@ -109,8 +109,6 @@ namespace InstallationAssistant.Steps.Download
         /// </summary>
         public void Start()
         {
-            string language = Language.Convert.ToString(Language.OSLanguage);
-            
             _worker.WorkerReportsProgress = true;
 
             // Set the event for the progress change
@@ -378,8 +376,6 @@ namespace InstallationAssistant.Steps.Download
         private bool GetInfo()
         {
             Log.WriteInfo("DownloadPreviousFiles.GetInfo");
-
-            string language = Language.Convert.ToString(Language.OSLanguage);
 
             #region Read Xml Info
             Log.WriteInfo("Downloading the setup information file.");

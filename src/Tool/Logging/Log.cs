@@ -73,7 +73,7 @@ namespace InstallationAssistant.Tool.Logging
                         // For example, thread 7 gives "7         > <date> 03:04:05.123 -I- text".
                         // "hh" is a 12-hour clock with no AM/PM marker, so morning and evening
                         // times look the same.
-                        String line = String.Format("{0}> {1} {2}: {3} {4}", (String.Format("{0}", threadid).PadRight(10)), DateTime.Now.ToShortDateString(), DateTime.Now.ToString("hh:mm:ss.fff"), LogLevel(level), message);
+                        String line = String.Format("{0}> {1} {2}: {3} {4}", threadid.ToString().PadRight(10), DateTime.Now.ToShortDateString(), DateTime.Now.ToString("hh:mm:ss.fff"), LogLevel(level), message);
                         w.WriteLine(line);
                         w.Flush();
                         Trace.WriteLine(line);
