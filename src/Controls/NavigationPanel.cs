@@ -106,30 +106,30 @@ namespace InstallationAssistant.Controls
         #region " Event Handlers "
         private void baseButtonCancel_Click(object sender, EventArgs e)
         {
-            ButtonClickedEventArgs E = new ButtonClickedEventArgs(baseButtonCancel, Buttons.Cancel);
+            ButtonClickedEventArgs args = new ButtonClickedEventArgs(baseButtonCancel, Buttons.Cancel);
             if (NavigationButtonClicked is object)
             {
                 // The clicked button is passed as sender, not this panel, and the same button is
-                // in E.Sender.
-                NavigationButtonClicked(sender, E);
+                // in args.Sender.
+                NavigationButtonClicked(sender, args);
             }
         }
 
         private void baseButtonNext_Click(object sender, EventArgs e)
         {
-            ButtonClickedEventArgs E = new ButtonClickedEventArgs(baseButtonNext, Buttons.Next);
+            ButtonClickedEventArgs args = new ButtonClickedEventArgs(baseButtonNext, Buttons.Next);
             if (NavigationButtonClicked is object)
             {
-                NavigationButtonClicked(sender, E);
+                NavigationButtonClicked(sender, args);
             }
         }
 
         private void baseButtonFinish_Click(object sender, EventArgs e)
         {
-            ButtonClickedEventArgs E = new ButtonClickedEventArgs(baseButtonFinish, Buttons.Finish);
+            ButtonClickedEventArgs args = new ButtonClickedEventArgs(baseButtonFinish, Buttons.Finish);
             if (NavigationButtonClicked is object)
             {
-                NavigationButtonClicked(sender, E);
+                NavigationButtonClicked(sender, args);
             }
         }
         #endregion

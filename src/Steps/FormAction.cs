@@ -925,7 +925,7 @@ namespace InstallationAssistant.Steps
 
             double setupFileInBytes = -1;
             double setupFileUnpackInBytes = -1;
-            double langCodeSetupFlolderFileInBytes = -1;
+            double langCodeSetupFolderFileInBytes = -1;
             try
             {
                 //Setup file info
@@ -933,7 +933,7 @@ namespace InstallationAssistant.Steps
                 if (setupFileInBytes == -1) throw new Exception();
 
                 setupFileUnpackInBytes = setupFileInBytes * 1.07;
-                langCodeSetupFlolderFileInBytes = setupFileInBytes * 1.9;
+                langCodeSetupFolderFileInBytes = setupFileInBytes * 1.9;
             }
             catch
             {
@@ -976,7 +976,7 @@ namespace InstallationAssistant.Steps
                 //Each folders are on the the same drive
                 if (tempDi.Name == cacheDi.Name && tempDi.Name == progDi.Name && cacheDi.Name == progDi.Name)
                 {
-                    double needed = setupFileUnpackInBytes + langCodeSetupFlolderFileInBytes;
+                    double needed = setupFileUnpackInBytes + langCodeSetupFolderFileInBytes;
                     if (!SystemEx.IsEnoughFreeSpace(tempDi.Name, needed))
                     {
                         notEnoughSpaces.Add(tempDi.Name, needed);
@@ -991,7 +991,7 @@ namespace InstallationAssistant.Steps
                         notEnoughSpaces.Add(tempDi.Name, tempNeeded);
                     }
 
-                    double cacheNeeded = langCodeSetupFlolderFileInBytes;
+                    double cacheNeeded = langCodeSetupFolderFileInBytes;
                     if (!SystemEx.IsEnoughFreeSpace(progDi.Name, cacheNeeded))
                     {
                         notEnoughSpaces.Add(progDi.Name, cacheNeeded);
@@ -1000,9 +1000,9 @@ namespace InstallationAssistant.Steps
                 //temp == prog != cache
                 else if (tempDi.Name == progDi.Name)
                 {
-                    if (!SystemEx.IsEnoughFreeSpace(tempDi.Name, langCodeSetupFlolderFileInBytes))
+                    if (!SystemEx.IsEnoughFreeSpace(tempDi.Name, langCodeSetupFolderFileInBytes))
                     {
-                        notEnoughSpaces.Add(tempDi.Name, langCodeSetupFlolderFileInBytes);
+                        notEnoughSpaces.Add(tempDi.Name, langCodeSetupFolderFileInBytes);
                     }
 
                     if (!SystemEx.IsEnoughFreeSpace(cacheDi.Name, setupFileUnpackInBytes))
@@ -1019,7 +1019,7 @@ namespace InstallationAssistant.Steps
                     }
 
 
-                    double cacheNeeded = setupFileUnpackInBytes + langCodeSetupFlolderFileInBytes;
+                    double cacheNeeded = setupFileUnpackInBytes + langCodeSetupFolderFileInBytes;
                     if (!SystemEx.IsEnoughFreeSpace(cacheDi.Name, cacheNeeded))
                     {
                         notEnoughSpaces.Add(cacheDi.Name, cacheNeeded);
@@ -1038,9 +1038,9 @@ namespace InstallationAssistant.Steps
                         notEnoughSpaces.Add(cacheDi.Name, setupFileUnpackInBytes);
                     }
 
-                    if (!SystemEx.IsEnoughFreeSpace(progDi.Name, langCodeSetupFlolderFileInBytes))
+                    if (!SystemEx.IsEnoughFreeSpace(progDi.Name, langCodeSetupFolderFileInBytes))
                     {
-                        notEnoughSpaces.Add(progDi.Name, langCodeSetupFlolderFileInBytes);
+                        notEnoughSpaces.Add(progDi.Name, langCodeSetupFolderFileInBytes);
                     }
                 }
             }

@@ -59,19 +59,19 @@ namespace InstallationAssistant.Steps
         private void DownloadImages()
         {
             Log.WriteInfo("SwapImages.DownloadImages");
-            foreach (AssistantInfo.ImageInfo currentLine in _ServerImages)
+            foreach (AssistantInfo.ImageInfo imageInfo in _ServerImages)
             {
-                Log.WriteInfo("Downloading image file: '{0}'", currentLine.Location.Server);
+                Log.WriteInfo("Downloading image file: '{0}'", imageInfo.Location.Server);
                 // Downloads run one after another on the calling thread; a failed image is logged
                 // and skipped, and the slideshow goes on without it.
-                var downloader = new Downloader(new Uri(currentLine.Location.Server),currentLine.Location.Local);
+                var downloader = new Downloader(new Uri(imageInfo.Location.Server),imageInfo.Location.Local);
                 try
                 {
                     downloader.StartDownload();
                 }
-                catch (Exception downloads)
+                catch (Exception ex)
                 {
-                    Log.WriteError(downloads);
+                    Log.WriteError(ex);
                 }
             }
         }

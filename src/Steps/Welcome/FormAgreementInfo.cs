@@ -35,8 +35,8 @@ namespace InstallationAssistant.Steps.Welcome
         {
             InitializeComponent();
 
-            RightToLeftHelper form = new RightToLeftHelper(CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft);
-            form.Control_SetRTL(this);
+            RightToLeftHelper rtlHelper = new RightToLeftHelper(CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft);
+            rtlHelper.Control_SetRTL(this);
 
 
             Log.WriteInfo("Showing FormAgreementInfo dialog.");

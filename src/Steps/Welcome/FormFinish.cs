@@ -43,8 +43,8 @@ namespace InstallationAssistant.Steps.Welcome
         {
             InitializeComponent();
 
-            RightToLeftHelper form = new RightToLeftHelper(CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft);
-            form.Control_SetRTL(this);
+            RightToLeftHelper rtlHelper = new RightToLeftHelper(CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft);
+            rtlHelper.Control_SetRTL(this);
 
 
             this.FinishState = finishState;
