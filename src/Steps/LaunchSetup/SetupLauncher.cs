@@ -59,8 +59,7 @@ namespace InstallationAssistant.Steps.LaunchSetup
       _worker.ProgressChanged += (sender, eventargs) =>
       {
         // Progress is capped at 100 because step-based values of 5 per step can go past it.
-        int
-        progressValue = (eventargs.ProgressPercentage < 100) ? eventargs.ProgressPercentage : 100;
+        int progressValue = (eventargs.ProgressPercentage < 100) ? eventargs.ProgressPercentage : 100;
 
         OnLaunchStep(new LaunchStepEventargs(progressValue));
         Log.WriteInfo("SetupLauncher.ProgressChanged: '{0}'", eventargs.ProgressPercentage);
@@ -94,12 +93,12 @@ namespace InstallationAssistant.Steps.LaunchSetup
             _pipe.PipeError += PipeErrorHappened;
           }
 
-          using (Process _autorun = new Process())
+          using (Process setupProcess = new Process())
           {
-            _autorun.StartInfo.FileName = setupFile;
-            _autorun.StartInfo.Arguments = commandLine;
+            setupProcess.StartInfo.FileName = setupFile;
+            setupProcess.StartInfo.Arguments = commandLine;
 
-            _autorun.Start();
+            setupProcess.Start();
 
             Thread thread = new Thread(PipeCommunication);
             thread.Start();
@@ -108,8 +107,8 @@ namespace InstallationAssistant.Steps.LaunchSetup
             {
               // In other modes the worker finishes right after the process starts, so completion
               // does not mean the setup has ended.
-              _autorun.WaitForExit();
-              ExitCode = _autorun.ExitCode;
+              setupProcess.WaitForExit();
+              ExitCode = setupProcess.ExitCode;
               Log.WriteInfo("SetupLauncher Autorun ExitCode={0}", ExitCode);
 
             }
@@ -175,8 +174,7 @@ namespace InstallationAssistant.Steps.LaunchSetup
       // ignored.
       if (e.Text.StartsWith("STEPS="))
       {
-        string
-        stepsString = e.Text.Replace("STEPS=", "");
+        string stepsString = e.Text.Replace("STEPS=", "");
         try
         {
           SetupSteps = Convert.ToInt32(stepsString);
@@ -186,16 +184,13 @@ namespace InstallationAssistant.Steps.LaunchSetup
       }
       else if (e.Text.StartsWith("STEP="))
       {
-        string
-        actualStepString = e.Text.Replace("STEP=", "");
+        string actualStepString = e.Text.Replace("STEP=", "");
         try
         {
-          int
-          actualResponseStep = Convert.ToInt32(actualStepString);
+          int actualResponseStep = Convert.ToInt32(actualStepString);
           // Each reported step is worth 5 percent, so step 8 shows 40; this matches the step count
           // only when there are 20 steps.
-          int
-          actualProgressValue = 5 * actualResponseStep;
+          int actualProgressValue = 5 * actualResponseStep;
           _worker.ReportProgress(actualProgressValue);
           if (actualResponseStep == SetupSteps)
           {

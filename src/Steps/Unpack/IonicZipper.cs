@@ -93,8 +93,7 @@ namespace InstallationAssistant.Steps.Unpack
             Log.WriteInfo("IonicZipper.DoWork");
             try
             {
-                float
-                percentage = 0;
+                float percentage = 0;
                 // The archive is also stored in the field so the completion handler can dispose
                 // it, and disposing it twice is harmless here.
                 using (ZipFile zip = this.zip = Ionic.Zip.ZipFile.Read(zipToUnpack))
